@@ -1,4 +1,3 @@
-using calmemex;
 
 /// <summary>
 /// Flags persisted as JSON under CAnalyticsManager.key_analytics. They are public fields so JsonFx

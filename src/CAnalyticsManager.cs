@@ -1,4 +1,3 @@
-using calmemex;
 
 public static class CAnalyticsManager
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using calmemex;
 
 /// <summary>
 /// Follows the target along z only, while easing height toward target_y and rotation toward

@@ -29,7 +29,7 @@ public class CCharacterShopSlot : MonoBehaviour
 	// Siren and particles are switched off so the model stays still in the shop view.
 	CSimpleCarMovement.off_siren(obj);	
 	CSimpleCarMovement.off_particles(obj);
-	CMirotraUtility.change_layer(obj, CLayerDefines.layer_ui_over_3d);
+	CGameUtility.change_layer(obj, CLayerDefines.layer_ui_over_3d);
 	// The model is parented under "offset" and reset there, so the slot decides where it shows.
 	obj.transform.parent = transform.Find("offset").transform;
 	obj.transform.localScale = RefItem.find(refcharacter.refitem.idx).shop_scale;

@@ -25,7 +25,7 @@ public class CControlEffector : MonoBehaviour {
 
         yield return new WaitForSeconds(0.1f);
         // After 0.1 s the tint always returns to ECECEC at 0.2 alpha, whatever color was flashed.
-        Color original_color = CMirotraUtility.HEX2COLOR("ECECEC");
+        Color original_color = CGameUtility.HEX2COLOR("ECECEC");
         original_color.a = 0.2f;
         signal_renderer.material.SetColor("_TintColor", original_color);
 

@@ -16,7 +16,7 @@ public class CExitUI : MonoBehaviour
 
     private void on_ok()
     {
-	CMirotraUtility.quit();
+	CGameUtility.quit();
     }
 
     private void on_cancel()

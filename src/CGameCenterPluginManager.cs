@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AgencyForExtensions;
 using SA.Common.Pattern;
 using SA.Common.Models;
 

@@ -93,6 +93,18 @@ public static class CGameUtility
 		return null;
 	}
 	
+	/// <summary>
+	/// Puts the object and every child, inactive ones included, on the layer.
+	/// </summary>
+	public static void change_layer(GameObject obj, int layer)
+	{
+		Transform[]	childs = obj.GetComponentsInChildren<Transform>(true);
+		foreach(Transform child in childs)
+		{
+			child.gameObject.layer = layer;
+		}
+	}
+	
 	public static List<GameObject> find_objects_about_all_children(GameObject parent, string obj_name)
 	{
 		List<GameObject>	founded_objects = new List<GameObject>();
@@ -275,9 +287,40 @@ public static class CGameUtility
 		return INT2COLOR(uint.Parse(hexcolor, NumberStyles.AllowHexSpecifier));
 	}
 	
+	public static Color hexToColor(string hexcolor)
+	{
+		// Reads "RRGGBBAA", alpha included, e.g. "54000080" gives a dark red at about half alpha.
+		uint value = uint.Parse(hexcolor, NumberStyles.AllowHexSpecifier);
+		byte r = (byte)(value >> 24 & 0xff);
+		byte g = (byte)(value >> 16 & 0xff);
+		byte b = (byte)(value >> 8 & 0xff);
+		byte a = (byte)(value & 0xff);
+		
+		return new Color(r/255f, g/255f, b/255f, a/255f);
+	}
+	
 	public static Color BYTE2COLOR(byte r, byte g, byte b)
 	{
 		return new Color(r/255f, g/255f, b/255f);
+	}
+	
+	/// <summary>
+	/// Adds inc, which may be negative, to value; nothing is clamped.
+	/// </summary>
+	public static int increase_value(int value, int inc)
+	{
+		return value + inc;
+	}
+	
+	/// <summary>
+	/// Calls action count times with the index 0 to count - 1, e.g. 10.times(i => ...).
+	/// </summary>
+	public static void times(this int count, Action<int> action)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			action(i);
+		}
 	}
 	
 	public static short day_to_week(short day)

@@ -11,6 +11,6 @@ public class CIngamePlayer : MonoBehaviour
 
     public void increase_coin(int val)
     {
-        this.coin = CMirotraUtility.increase_value(this.coin, val);
+        this.coin = CGameUtility.increase_value(this.coin, val);
     }
 }

@@ -31,7 +31,7 @@ public class CPlayerCharacterChanger : MonoBehaviour
 
         // Moved to the player layer so that the raycasts of CObjectMovement, which use the
         // "Player" layer, can find it.
-        CMirotraUtility.change_layer(character_instance, CLayerDefines.layer_player);
+        CGameUtility.change_layer(character_instance, CLayerDefines.layer_player);
 
         var animator = character_instance.GetComponentInChildren<Animator>();
         if (animator != null)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IxnoVel;
 using System;
 using DG.Tweening;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SNAppInfra;
 
 /// <summary>
 /// Counts energy pickups against the limit that reset() reads from "g_energy_count".

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SNAppInfra;
 
 /// <summary>
 /// Siren stock is clamped to the range 0 to max_siren; increase and use do nothing at either bound.

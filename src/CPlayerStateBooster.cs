@@ -24,7 +24,7 @@ public class CPlayerStateBooster : MonoBehaviour, IState {
     Camera.main.GetComponentInParent<CSmoothMover>().change_target(new Vector3(0.0f, -0.4f, -0.3f));
     this.movement.restart_move_side(1);
 
-    GameObject lights = CMirotraUtility.find_about_all_children(movement.gameObject, "Sub_light");
+    GameObject lights = CGameUtility.find_about_all_children(movement.gameObject, "Sub_light");
     lights.SetActive(true);
     // Stops any accel loop left from an earlier entry so two loops never drive the speed at once.
     this.StopAllCoroutines();
@@ -38,7 +38,7 @@ public class CPlayerStateBooster : MonoBehaviour, IState {
     Camera.main.GetComponentInParent<CCameraFollow>().change_rotation(Quaternion.Euler(0.0f, 0.0f, 0.0f));
     Camera.main.GetComponentInParent<CSmoothMover>().reset();
 
-    GameObject lights = CMirotraUtility.find_about_all_children(movement.gameObject, "Sub_light");
+    GameObject lights = CGameUtility.find_about_all_children(movement.gameObject, "Sub_light");
     lights.SetActive(false);
   }
 

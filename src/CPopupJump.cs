@@ -57,7 +57,7 @@ public class CPopupJump : MonoBehaviour {
 
 	public void refresh(){
 		var cost = CSingleton<CUserManager>.Instance.owner.calculate_booster_cost();
-		this.label_cost.text = CMirotraUtility.convert_to_comma(cost);
+		this.label_cost.text = CGameUtility.convert_to_comma(cost);
 	}
 
 	/// <summary>

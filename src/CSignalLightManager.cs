@@ -70,7 +70,7 @@ public class CSignalLightManager : MonoBehaviour
     private void change_color( GameObject obj, string hex )
     {
         Material mat = obj.GetComponentInChildren<Renderer>().material;
-        Color color = CMirotraUtility.hexToColor(hex);
+        Color color = CGameUtility.hexToColor(hex);
         mat.SetColor( "_TintColor", color );
     }
 

@@ -495,7 +495,7 @@ public class CSimpleCarMovement : MonoBehaviour
 
 	public static void off_siren(GameObject character)
 	{
-		var obj = CMirotraUtility.find_about_all_children(character, "Sub_light");
+		var obj = CGameUtility.find_about_all_children(character, "Sub_light");
 		obj.SetActive(false);
 	}
 

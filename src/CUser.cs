@@ -52,7 +52,7 @@ public class CUser
 
     public void increase_coin(int val)
     {
-        account.coin = CMirotraUtility.increase_value(account.coin, val);
+        account.coin = CGameUtility.increase_value(account.coin, val);
     }
 
     /// <summary>
@@ -61,14 +61,14 @@ public class CUser
     /// </summary>
     public bool decrease_coin(int val)
     {
-        account.coin = CMirotraUtility.increase_value(account.coin, -val);
+        account.coin = CGameUtility.increase_value(account.coin, -val);
         CUserManager.Instance.owner.save();
         return true;
     }
 
     public void increase_cash(int val)
     {
-        account.cash = CMirotraUtility.increase_value(account.cash, val);
+        account.cash = CGameUtility.increase_value(account.cash, val);
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ public class CUser
     /// </summary>
     public bool decrease_cash(int val)
     {
-        account.cash = CMirotraUtility.increase_value(account.cash, -val);
+        account.cash = CGameUtility.increase_value(account.cash, -val);
         return true;
     }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using calmemex;
 
 /// <summary>
 /// Shows a rewarded video from the first ready network, in fixed order: Unity Ads, Vungle, then

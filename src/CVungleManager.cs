@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using calmemex;
 
 public class CVungleManager : CSingletonMonobehaviour<CVungleManager>
 {

@@ -1,0 +1,13 @@
+// Stand-in for NGUI's TweenPosition: tweens the local position from `from` to `to`.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void Sample(float f)
+    {
+        transform.localPosition = Vector3.Lerp(from, to, f);
+    }
+}

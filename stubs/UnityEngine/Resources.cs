@@ -1,0 +1,255 @@
+// Stand-in for Unity's Resources and the assets it loads from the project's Resources/ folder:
+// .json .txt .csv as TextAsset, .prefab as a GameObject prefab, .png as Texture2D, .wav as AudioClip.
+// A prefab is JSON: {"name", "tag", "layer", "active", "position", "rotation" (Euler), "scale",
+// "components": [{"type": "BoxCollider", "isTrigger": true, ...}], "children": [...]}; every other key
+// of a component sets the field or property of that name. [x,y,z] is a Vector3, [[t,v],...] an
+// AnimationCurve, and a string given to an object reference is a path inside the prefab.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+    }
+
+    public enum TextureFormat
+    {
+        RGB24 = 3
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
+        {
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
+
+        public static T Load<T>(string path) where T : Object
+        {
+            return Load(path) as T;
+        }
+
+        public static Object Load(string path)
+        {
+            Object asset;
+            if (!loaded.TryGetValue(path, out asset))
+            {
+                string file = Path.Combine(Engine.ProjectPath, "Resources", path);
+                asset = File.Exists(file + ".prefab") ? LoadPrefab(file + ".prefab")
+                    : File.Exists(file + ".json") ? Text(file + ".json")
+                    : File.Exists(file + ".txt") ? Text(file + ".txt")
+                    : File.Exists(file + ".csv") ? Text(file + ".csv")
+                    : File.Exists(file + ".png") ? Image(file + ".png")
+                    : File.Exists(file + ".wav") ? Sound(file + ".wav")
+                    : null;
+                if (asset != null)
+                {
+                    asset.name = Path.GetFileName(path);
+                }
+                loaded[path] = asset;
+            }
+            return asset;
+        }
+
+        private static Object Text(string file)
+        {
+            return new TextAsset { text = File.ReadAllText(file) };
+        }
+
+        // The size is read from the PNG header.
+        private static Object Image(string file)
+        {
+            byte[] b = File.ReadAllBytes(file);
+            return new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
+        }
+
+        // The length is the data size over the byte rate in the WAV header.
+        private static Object Sound(string file)
+        {
+            byte[] b = File.ReadAllBytes(file);
+            return new AudioClip { length = (float)(b.Length - 44) / BitConverter.ToInt32(b, 28) };
+        }
+
+        #region prefabs
+        private static GameObject LoadPrefab(string file)
+        {
+            var fields = new List<KeyValuePair<Component, JObject>>();
+            Engine.makingAssets++;
+            GameObject root = Build((JObject)JToken.Parse(File.ReadAllText(file)), null, fields);
+            Engine.makingAssets--;
+            foreach (KeyValuePair<Component, JObject> pair in fields)
+            {
+                foreach (JProperty p in pair.Value.Properties().Where(p => p.Name != "type"))
+                {
+                    SetMember(pair.Key, p.Name, p.Value, root);
+                }
+            }
+            return root;
+        }
+
+        private static GameObject Build(JObject node, Transform parent, List<KeyValuePair<Component, JObject>> fields)
+        {
+            var go = new GameObject((string)node["name"] ?? "GameObject");
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            go.tag = (string)node["tag"] ?? go.tag;
+            JToken layer = node["layer"];
+            if (layer != null)
+            {
+                go.layer = layer.Type == JTokenType.String ? LayerMask.NameToLayer((string)layer) : (int)layer;
+            }
+            go.SetActive((bool?)node["active"] ?? true);
+            if (node["position"] != null)
+            {
+                go.transform.localPosition = (Vector3)Convert(node["position"], typeof(Vector3), null);
+            }
+            if (node["rotation"] != null)
+            {
+                go.transform.localRotation = Quaternion.Euler((Vector3)Convert(node["rotation"], typeof(Vector3), null));
+            }
+            if (node["scale"] != null)
+            {
+                go.transform.localScale = (Vector3)Convert(node["scale"], typeof(Vector3), null);
+            }
+            foreach (JObject c in node["components"] ?? new JArray())
+            {
+                var component = (Component)Activator.CreateInstance(ComponentType((string)c["type"]), true);
+                go.Attach(component);
+                fields.Add(new KeyValuePair<Component, JObject>(component, c));
+            }
+            foreach (JObject child in node["children"] ?? new JArray())
+            {
+                Build(child, go.transform, fields);
+            }
+            return go;
+        }
+
+        // A class name from the game or the stand-ins, looked up in this program's load context.
+        private static Type ComponentType(string name)
+        {
+            Type type;
+            if (!componentTypes.TryGetValue(name, out type))
+            {
+                AssemblyLoadContext context = AssemblyLoadContext.GetLoadContext(typeof(Resources).Assembly);
+                string stubs = typeof(Resources).Assembly.GetName().Name;
+                type = context.Assemblies
+                    .Where(a => a.GetName().Name == stubs || a.GetReferencedAssemblies().Any(r => r.Name == stubs))
+                    .SelectMany(a => a.GetTypes())
+                    .FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t));
+                if (type == null)
+                {
+                    throw new Exception("Unknown component type in a prefab: " + name);
+                }
+                componentTypes[name] = type;
+            }
+            return type;
+        }
+
+        private static void SetMember(object target, string name, JToken value, GameObject root)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, flags);
+                if (f != null)
+                {
+                    f.SetValue(target, Convert(value, f.FieldType, root));
+                    return;
+                }
+                PropertyInfo p = t.GetProperty(name, flags);
+                if (p != null && p.CanWrite)
+                {
+                    p.SetValue(target, Convert(value, p.PropertyType, root));
+                    return;
+                }
+            }
+            throw new Exception(string.Format("{0} has no member {1}", target.GetType().Name, name));
+        }
+
+        private static object Convert(JToken value, Type type, GameObject root)
+        {
+            float[] n = value is JArray numbers && numbers.All(v => v.Type == JTokenType.Integer || v.Type == JTokenType.Float)
+                ? numbers.Select(v => (float)v).ToArray() : null;
+            if (type == typeof(Vector3))
+            {
+                return new Vector3(n[0], n[1], n[2]);
+            }
+            if (type == typeof(Vector2))
+            {
+                return new Vector2(n[0], n[1]);
+            }
+            if (type == typeof(Color))
+            {
+                return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
+            }
+            if (type == typeof(AnimationCurve))
+            {
+                return new AnimationCurve(value.Select(k => new Keyframe((float)k[0], (float)k[1])).ToArray());
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                string path = (string)value;
+                Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
+                return type == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(type);
+            }
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, (string)value);
+            }
+            if (type.IsArray)
+            {
+                Type element = type.GetElementType();
+                Array array = Array.CreateInstance(element, value.Count());
+                int i = 0;
+                foreach (JToken item in value)
+                {
+                    array.SetValue(Convert(item, element, root), i++);
+                }
+                return array;
+            }
+            if (value is JObject members && !type.IsPrimitive && type != typeof(string))
+            {
+                object instance = Activator.CreateInstance(type, true);
+                foreach (JProperty p in members.Properties())
+                {
+                    SetMember(instance, p.Name, p.Value, root);
+                }
+                return instance;
+            }
+            return value.ToObject(type);
+        }
+        #endregion
+    }
+}
