@@ -36,15 +36,20 @@ public class GameHost
         switch (words[0])
         {
             case "frames": frames(int.Parse(words[1])); break;
-            case "seconds": frames((int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Engine.FrameTime)); break;
-            case "tap": tap(words[1]); break;
-            case "drag": drag(words[1], float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)); break;
-            case "touch": Input.Touch(new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f)); frames(2); break;
+            case "seconds": frames((int)Math.Round(number(words[1]) / Engine.FrameTime)); break;
+            case "tap": tap(string.Join(" ", words, 1, words.Length - 1)); break;
+            case "drag": drag(string.Join(" ", words, 1, words.Length - 3), number(words[words.Length - 2]), number(words[words.Length - 1])); break;
+            case "touch": Input.Touch(new Vector3(number(words[1]), number(words[2]), 0f)); frames(2); break;
             case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); frames(2); break;
             case "screen": Console.Write(screen()); break;
             case "quit": quit = true; break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
         }
+    }
+
+    static float number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
     void frames(int count)
@@ -104,8 +109,8 @@ public class GameHost
     }
 
     /// <summary>
-    /// What a player would see: the open screens with their visible labels, sliders and tappable
-    /// buttons, then where the traffic is on screen.
+    /// What a player would see: the open screens with their visible labels, sprites, sliders and
+    /// tappable buttons, then where the traffic and the pickups are on screen (blanks are unseen).
     /// </summary>
     public string screen()
     {
@@ -127,7 +132,8 @@ public class GameHost
         foreach (CObjectMovement car in UnityEngine.Object.FindObjectsOfType<CObjectMovement>())
         {
             Vector3 p = camera.WorldToScreenPoint(car.transform.position);
-            if (p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height)
+            bool blank = RefItem.find(car.enemy_index).item_sub_type == ITEM_SUB_TYPE.BLANK;
+            if (!blank && p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height)
             {
                 text.AppendFormat("traffic {0} at ({1:F0}, {2:F0})\n", car.name, p.x, p.y);
             }
@@ -145,9 +151,14 @@ public class GameHost
             }
             string path = path_of(child, view);
             var label = child.GetComponent<UILabel>();
-            if (label != null && label.isVisible && label.text.Length > 0)
+            if (label != null && label.isVisible && !string.IsNullOrEmpty(label.text))
             {
                 text.AppendFormat("  label {0}: {1}\n", path, label.text);
+            }
+            var sprite = child.GetComponent<UISprite>();
+            if (sprite != null && sprite.isVisible && sprite.fillAmount > 0f)
+            {
+                text.AppendFormat(sprite.fillAmount < 1f ? "  sprite {0}: {1:F0}%\n" : "  sprite {0}\n", path, sprite.fillAmount * 100f);
             }
             var slider = child.GetComponent<UISlider>();
             if (slider != null)

@@ -64,12 +64,12 @@ public class CSignalLightManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Requires a Renderer somewhere under obj. Reading .material gives this renderer its own
-    /// material instance, so other cars keep their colour.
+    /// Requires a Renderer somewhere under obj, which may be hidden. Reading .material gives this
+    /// renderer its own material instance, so other cars keep their colour.
     /// </summary>
     private void change_color( GameObject obj, string hex )
     {
-        Material mat = obj.GetComponentInChildren<Renderer>().material;
+        Material mat = obj.GetComponentInChildren<Renderer>(true).material;
         Color color = CGameUtility.hexToColor(hex);
         mat.SetColor( "_TintColor", color );
     }

@@ -1,6 +1,7 @@
 /// <summary>
 /// The item_sub_type column of the item and level tables, matched by name. CAR comes first: it is
-/// the fallback for an unknown name.
+/// the fallback for an unknown name. NONE marks the items that no level spawns (the player's cars,
+/// the pet).
 /// </summary>
 public enum ITEM_SUB_TYPE
 {
@@ -9,4 +10,5 @@ public enum ITEM_SUB_TYPE
     COIN = 2,
     FUEL = 3,
     SIREN_ENERGY = 4,
+    NONE = 5,
 }

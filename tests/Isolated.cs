@@ -29,7 +29,15 @@ public static class Isolated
         }
     }
 
-    public static void Run(Action body)
+    /// <summary>
+    /// A folder for saved data, to share between two runs as two starts of the program.
+    /// </summary>
+    public static string NewFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    }
+
+    public static void Run(Action body, string folder = null)
     {
         var context = new Context();
         try
@@ -37,7 +45,7 @@ public static class Isolated
             Assembly tests = context.LoadFromAssemblyName(typeof(Isolated).Assembly.GetName());
             var method = (MethodInfo)tests.ManifestModule.ResolveMethod(body.Method.MetadataToken);
             object target = method.IsStatic ? null : Activator.CreateInstance(method.DeclaringType, true);
-            tests.GetType(typeof(Isolated).FullName).GetMethod(nameof(Prepare), BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            tests.GetType(typeof(Isolated).FullName).GetMethod(nameof(Prepare), BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { folder ?? NewFolder() });
             method.Invoke(target, null);
         }
         catch (TargetInvocationException e)
@@ -50,8 +58,8 @@ public static class Isolated
         }
     }
 
-    static void Prepare()
+    static void Prepare(string folder)
     {
-        Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Engine.PersistentDataPath = folder;
     }
 }
