@@ -110,7 +110,8 @@ public class GameHost
 
     /// <summary>
     /// What a player would see: the open screens with their visible labels, sprites, sliders and
-    /// tappable buttons, then where the traffic and the pickups are on screen (blanks are unseen).
+    /// tappable buttons, then where the car, the traffic and the pickups are on screen (blanks are
+    /// unseen).
     /// </summary>
     public string screen()
     {
@@ -129,16 +130,26 @@ public class GameHost
             }
         }
         var camera = Camera.main;
+        var player = UnityEngine.Object.FindObjectOfType<CSimpleCarMovement>();
+        on_screen(camera, "car", player.transform.position, text);
         foreach (CObjectMovement car in UnityEngine.Object.FindObjectsOfType<CObjectMovement>())
         {
-            Vector3 p = camera.WorldToScreenPoint(car.transform.position);
-            bool blank = RefItem.find(car.enemy_index).item_sub_type == ITEM_SUB_TYPE.BLANK;
-            if (!blank && p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height)
+            var refitem = RefItem.find(car.enemy_index);
+            if (refitem.item_sub_type != ITEM_SUB_TYPE.BLANK)
             {
-                text.AppendFormat("traffic {0} at ({1:F0}, {2:F0})\n", car.name, p.x, p.y);
+                on_screen(camera, (refitem.item_type == ITEM_TYPE.ITEM ? "pickup " : "traffic ") + car.name, car.transform.position, text);
             }
         }
         return text.ToString();
+    }
+
+    static void on_screen(Camera camera, string name, Vector3 position, StringBuilder text)
+    {
+        Vector3 p = camera.WorldToScreenPoint(position);
+        if (p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height)
+        {
+            text.AppendFormat("{0} at ({1:F0}, {2:F0})\n", name, p.x, p.y);
+        }
     }
 
     static void describe(Transform view, Transform t, StringBuilder text)

@@ -53,6 +53,21 @@ public class Play
         var spawn = CGameManager.Instance.SpawnManager;
         spawn.GetComponent<CNormalSpawnState>().StopAllCoroutines();
         spawn.clear_live_objects();
+        spawn.prev_object = null;
+    }
+
+    /// <summary>
+    /// Spawns the item row idx, standing still, in a lane, the given distance ahead of the car's
+    /// nose.
+    /// </summary>
+    public static CObjectMovement put(int idx, int lane, float ahead)
+    {
+        var spawned = CGameManager.Instance.SpawnManager.spawn(lane, RefItem.find(idx), 0f, false).GetComponent<CObjectMovement>();
+        spawned.update_speed(0f);
+        Vector3 position = spawned.body.position;
+        position.z = car.transform.position.z + ahead + 2f;
+        spawned.body.position = position;
+        return spawned;
     }
 
     public static CSimpleCarMovement car
