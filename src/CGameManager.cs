@@ -201,6 +201,7 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
         CSingleton<CUserManager>.Instance.owner.save();
 
         this.gamecenter.submit_score(LEADERBOARD_TYPE.BEST_DISTANCE, this.CurrentScore);
+        this.achievement_sender.send_distance(this.CurrentScore);
 
         this.StopAllCoroutines();
 
