@@ -55,11 +55,11 @@ public class CGameOverUI : MonoBehaviour {
 	void on_ad_result(bool is_success){
 		if (is_success) {
 			this.obj_ad.SetActive(false);
-		}
 
-		// Stops any running count so two ad results cannot animate the labels at once.
-		StopAllCoroutines();
-		StartCoroutine(routine_coin_up());
+			// Stops any running count so two ad results cannot animate the labels at once.
+			StopAllCoroutines();
+			StartCoroutine(routine_coin_up());
+		}
 	}
 
 	/// <summary>
