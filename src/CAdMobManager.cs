@@ -150,4 +150,13 @@ public class CAdMobManager : CSingletonMonobehaviour<CAdMobManager>
 	void OnInterstitialLeftApplication()
 	{
 	}
+
+	/// <summary>
+	/// The banner belongs to the manager that made it; a reloaded scene makes its own, so the old one
+	/// would stay on screen.
+	/// </summary>
+	private void OnDestroy()
+	{
+		this.DestroyBanner();
+	}
 }

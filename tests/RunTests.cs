@@ -187,6 +187,7 @@ public class RunTests
             Assert.Contains("label coin/no_coin: " + coins, play.screen());
             Assert.Contains("[main_button]", play.screen());
             play.run("tap b_start", "frames 2");
+            Assert.DoesNotContain(GoogleMobileAd.Banners, banner => banner.IsVisible && !banner.IsDestroyed);
             CGameManager.Instance.decrease_time(100f);
             play.run("seconds 3");
             Assert.Contains("[main_result]", play.screen());
