@@ -1,7 +1,8 @@
 // Stand-in for the Google Play plug-in's GooglePlaySavedGamesManager: saved games are kept in
 // memory, so an upload can be downloaded again. As with the plug-in, every result is raised on a
 // following frame, not inside the call. A test may put a conflicting snapshot for a name
-// (PutConflictingSnapshot); loading that name then raises ActionConflict until it is resolved.
+// (PutConflictingSnapshot); loading that name then raises ActionConflict until it is resolved. A
+// test may also make the service unreachable (TestAvailable): listing and saving then fail.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,9 @@ public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager
     private readonly Dictionary<string, GP_Snapshot> conflicts = new Dictionary<string, GP_Snapshot>();
     private List<GP_SnapshotMeta> availableGameSaves = new List<GP_SnapshotMeta>();
 
+    /// <summary>Test hook: false makes listing and saving fail, as with no network.</summary>
+    public static bool TestAvailable = true;
+
     /// <summary>
     /// The meta of every kept snapshot as of the last LoadAvailableSavedGames result.
     /// </summary>
@@ -31,15 +35,18 @@ public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager
     {
         RaiseLater(() =>
         {
-            availableGameSaves = new List<GP_SnapshotMeta>();
-            foreach (GP_Snapshot snapshot in snapshots)
+            if (TestAvailable)
             {
-                availableGameSaves.Add(snapshot.meta);
+                availableGameSaves = new List<GP_SnapshotMeta>();
+                foreach (GP_Snapshot snapshot in snapshots)
+                {
+                    availableGameSaves.Add(snapshot.meta);
+                }
             }
 
             if (ActionAvailableGameSavesLoaded != null)
             {
-                ActionAvailableGameSavesLoaded(new GooglePlayResult(true, "Success"));
+                ActionAvailableGameSavesLoaded(new GooglePlayResult(TestAvailable, TestAvailable ? "Success" : "Network error"));
             }
         });
     }
@@ -49,10 +56,14 @@ public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager
         GP_Snapshot snapshot = new GP_Snapshot(name, description, data, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
         RaiseLater(() =>
         {
-            Keep(snapshot);
+            if (TestAvailable)
+            {
+                Keep(snapshot);
+            }
+
             if (ActionGameSaveResult != null)
             {
-                ActionGameSaveResult(new GP_SpanshotLoadResult(true, "Success", snapshot));
+                ActionGameSaveResult(TestAvailable ? new GP_SpanshotLoadResult(true, "Success", snapshot) : new GP_SpanshotLoadResult(false, "Network error", null));
             }
         });
     }
