@@ -159,8 +159,7 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
 
             }
 
-            // A successful listing with zero saves ends here, with the loading UI hidden and no
-            // on_callback_loaded.
+            // A successful listing with zero saves loads nothing, so it is told as a failed load.
             if (SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves.Count > 0)
             {
                 var meta = SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves[0];
@@ -171,6 +170,10 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
                 GooglePlaySavedGamesManager.ActionGameSaveLoaded += android_loaded_callback;
                 SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.LoadSpanshotByName(meta.Title);
                 this.show_loading( true );
+            }
+            else
+            {
+                this.on_callback_loaded( false );
             }
         }
         else

@@ -192,17 +192,16 @@ public class OptionTests
     }
 
     [Fact]
-    public void a_failed_save_or_load_returns_to_the_menu_and_no_snapshot_loads_nothing()
+    public void a_failed_save_or_load_or_no_snapshot_returns_to_the_menu()
     {
         Isolated.Run(() =>
         {
             var play = Play.menu().run("key G", "tap b_option", "tap b_download", "frames 2");
-            Assert.DoesNotContain("[popup_download]", play.screen());
+            Assert.Contains("[main_button]", play.screen());
             Assert.Equal(10000, CSingleton<CUserManager>.Instance.owner.account.coin);
 
             GooglePlaySavedGamesManager.TestAvailable = false;
-            CGameOptionUI.show();
-            play.run("tap b_upload");
+            play.run("tap b_option", "tap b_upload");
             Assert.Contains("[main_button]", play.screen());
             Assert.DoesNotContain("[loading]", play.screen());
             play.run("tap b_option", "tap b_download");
