@@ -97,12 +97,12 @@ public class CSirenSpawnState : MonoBehaviour, IState
     }
 
     /// <summary>
-    /// NPC items go to line 0 or line 2 with a 50 chance. Any other item gets -1.
+    /// Cars go to line 0 or line 2 with a 50 chance. Any other item gets -1.
     /// </summary>
     private int get_line_index_to_spawn(RefItem refitem)
     {
         int line_index = -1;
-        if (refitem.item_type == ITEM_TYPE.NPC)
+        if (refitem.item_type == ITEM_TYPE.CAR)
         {
             line_index = 0;
             if (MirotraRandom.random(50))

@@ -9,6 +9,5 @@ public enum ITEM_TYPE
     ITEM = 2,
     WILD_PET = 3,
     PET = 4,
-    NPC = 5,
     BUFF = 6,
 }
