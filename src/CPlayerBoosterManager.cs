@@ -92,7 +92,11 @@ public class CPlayerBoosterManager : MonoBehaviour {
         // Mileage reaches keep_distance.
         if (this.duration > 0)
         {
-            yield return new WaitForSeconds(this.duration);
+            // Counted from highspeed_begin_time, which a re-trigger during high speed moves on.
+            while (Time.time - this.highspeed_begin_time < this.duration)
+            {
+                yield return null;
+            }
         }
         else
         {
