@@ -1,8 +1,7 @@
 /// <summary>
-/// The saved sound options: an option value of 1 means on.
+/// The saved sound options: an option value of 1 means on, 0 off.
 /// </summary>
 public enum OPTION_SOUND
 {
-    OFF = 0,
     ON = 1,
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -22,14 +21,14 @@ public class ComponentTests
             var player = make("player", null, typeof(Rigidbody));
             var root = make("camera_root", null, typeof(CCameraFollow));
             root.transform.position = new Vector3(0f, 3f, 0f);
-            set(root.GetComponent<CCameraFollow>(), "target", player.transform);
+            Scenes.set(root.GetComponent<CCameraFollow>(), "target", player.transform);
             var smooth = make("smooth", root.transform, typeof(CSmoothMover));
             var cam = make("Main Camera", smooth.transform, typeof(Camera), typeof(CCameraAspectRatio));
             cam.tag = "MainCamera";
             cam.transform.localPosition = new Vector3(0f, 0f, -7f);
-            set(make("game_manager", null, typeof(CCameraShake)).GetComponent<CCameraShake>(), "target", cam.transform);
+            Scenes.set(make("game_manager", null, typeof(CCameraShake)).GetComponent<CCameraShake>(), "target", cam.transform);
             var light = make("light", null, typeof(CPlayerFollower));
-            set(light.GetComponent<CPlayerFollower>(), "target", player.transform);
+            Scenes.set(light.GetComponent<CPlayerFollower>(), "target", player.transform);
             var sign = make("sign", null, typeof(CBillboard));
             sign.transform.position = new Vector3(4f, 0f, 30f);
             var coin = make("coin", null, typeof(CScaleModifier));
@@ -90,7 +89,7 @@ public class ComponentTests
             delayed.delay = delayed.hide_delay = 0.5f;
             var spark = make("spark", delayed.transform);
             var dust = make("dust", null, typeof(CAutoDestroy));
-            set(dust.GetComponent<CAutoDestroy>(), "duration", 0.5f);
+            Scenes.set(dust.GetComponent<CAutoDestroy>(), "duration", 0.5f);
             Engine.EndBuild();
 
             frames(15);
@@ -183,8 +182,8 @@ public class ComponentTests
             title.pivot = UIWidget.Pivot.Left;
             title.width = 200;
             var mark = make("mark", title.transform, typeof(CFollowingToLabel));
-            set(mark.GetComponent<CFollowingToLabel>(), "owner_label", title);
-            set(mark.GetComponent<CFollowingToLabel>(), "offset", new Vector2(10f, 5f));
+            Scenes.set(mark.GetComponent<CFollowingToLabel>(), "owner_label", title);
+            Scenes.set(mark.GetComponent<CFollowingToLabel>(), "offset", new Vector2(10f, 5f));
             var steps = make("upgrade_step", null, typeof(CUpgradeStepUI));
             for (int i = 1; i <= 10; i++)
             {
@@ -250,7 +249,7 @@ public class ComponentTests
         {
             Engine.BeginBuild();
             var listener = make("listener", null, typeof(Listener));
-            set(make("swipe", null, typeof(CTouchSwipeManager)).GetComponent<CTouchSwipeManager>(), "notify_list", new List<GameObject> { listener });
+            Scenes.set(make("swipe", null, typeof(CTouchSwipeManager)).GetComponent<CTouchSwipeManager>(), "notify_list", new List<GameObject> { listener });
             Engine.EndBuild();
             frames(1);
 
@@ -362,20 +361,6 @@ public class ComponentTests
             obj.AddComponent(type);
         }
         return obj;
-    }
-
-    static void set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info != null)
-            {
-                info.SetValue(target, value);
-                return;
-            }
-        }
-        throw new System.MissingFieldException(target.GetType().Name, field);
     }
 
     static void frames(int count)
