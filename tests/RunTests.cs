@@ -164,7 +164,7 @@ public class RunTests
     }
 
     [Fact]
-    public void result_shows_and_saves_the_reward_and_every_second_game_over_shows_an_interstitial()
+    public void result_shows_and_saves_the_reward_and_b_start_reloads_into_the_menu()
     {
         Isolated.Run(() =>
         {
@@ -181,17 +181,10 @@ public class RunTests
             Assert.Equal(coins, saved.coin);
             Assert.Equal(distance, saved.record_data.best_distance);
             Assert.Contains("leaderboard - sumbit_score BEST_DISTANCE, leaderboard_best_distance, " + distance, play.log);
-            Assert.Equal(0, GoogleMobileAd.InterstitialShownCount);
 
             play.run("tap b_start", "frames 2");
             Assert.Contains("label coin/no_coin: " + coins, play.screen());
             Assert.Contains("[main_button]", play.screen());
-            play.run("tap b_start", "frames 2");
-            Assert.DoesNotContain(GoogleMobileAd.Banners, banner => banner.IsVisible && !banner.IsDestroyed);
-            CGameManager.Instance.decrease_time(100f);
-            play.run("seconds 3");
-            Assert.Contains("[main_result]", play.screen());
-            Assert.Equal(1, GoogleMobileAd.InterstitialShownCount);
         });
     }
 }

@@ -220,7 +220,9 @@ public class ShopAdsTests
             Assert.True(banner.IsVisible);
             Assert.Equal(0, GoogleMobileAd.InterstitialShownCount);
 
-            result(play.run("tap main_result/b_start", "seconds 1"));
+            play.run("tap main_result/b_start", "seconds 1", "tap b_start", "frames 2");
+            Assert.DoesNotContain(GoogleMobileAd.Banners, shown => shown.IsVisible);
+            drain(play);
             Assert.Contains("[main_result]", play.screen());
             Assert.Equal(1, GoogleMobileAd.InterstitialShownCount);
             Assert.True(GoogleMobileAd.IsInterstitialReady);
