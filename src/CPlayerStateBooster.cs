@@ -81,8 +81,7 @@ public class CPlayerStateBooster : MonoBehaviour, IState {
 
     this.movement.update_goal_speed(goal_speed);
 
-    // Runs until StopAllCoroutines or the object is disabled; on_exit does not stop it, so it
-    // keeps adjusting speed after leaving the state.
+    // Runs until the state is left (CStateManager stops its coroutines) or the object is disabled.
     while (true) {
       yield return null;
 

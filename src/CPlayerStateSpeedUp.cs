@@ -32,9 +32,6 @@ public class CPlayerStateSpeedUp : MonoBehaviour, IState
 
     void IState.on_exit()
     {
-        // The speed loop belongs to this state: left running, it would drive the car on after a
-        // stop (fuel empty, no lights left).
-        StopAllCoroutines();
     }
 
     void IState.on_message(System.Enum message, params object[] args)

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A small state machine whose states are IState components on this same object, keyed by an enum
-/// value. Leaving a state only calls its on_exit: the component stays enabled and its coroutines
-/// keep running.
+/// value. Leaving a state stops the coroutines it started, then calls its on_exit; the component
+/// stays enabled.
 /// </summary>
 public class CStateManager : MonoBehaviour
 {
@@ -39,6 +39,7 @@ public class CStateManager : MonoBehaviour
 
         if (this.current_state != null)
         {
+            ((MonoBehaviour)this.current_state).StopAllCoroutines();
             this.current_state.on_exit();
         }
 

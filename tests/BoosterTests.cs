@@ -11,6 +11,19 @@ public class BoosterTests
         return CGameUtility.find_about_all_children(Play.car.gameObject, "Sub_light").activeSelf;
     }
 
+    /// <summary>
+    /// Once a booster is over, the camera is back at its height and only the normal spawn runs:
+    /// with it stopped, nothing more is spawned.
+    /// </summary>
+    static void back_to_normal(Play play)
+    {
+        play.run("seconds 4");
+        Assert.InRange(Camera.main.transform.position.y, 2.9f, 3.1f);
+        Play.no_traffic();
+        play.run("seconds 2");
+        Assert.Empty(Object.FindObjectsOfType<CObjectMovement>());
+    }
+
     [Fact]
     public void siren_boosts_lights_up_halts_the_traffic_and_pauses_the_fuel_for_its_time()
     {
@@ -31,7 +44,7 @@ public class BoosterTests
             Assert.True(siren_light());
             Assert.False(pickup.gameObject.activeSelf);
             float halted = ahead.transform.position.z;
-            Assert.True(GameObject.Find("camera_root").transform.position.y < 2.9f);
+            Assert.True(Camera.main.transform.position.y < 2.5f);
             Assert.NotEqual(Vector3.zero, GameObject.Find("smooth").transform.localPosition);
             foreach (var spawned in Object.FindObjectsOfType<CObjectMovement>())
             {
@@ -58,6 +71,7 @@ public class BoosterTests
             CGameManager.Instance.request_booster();
             play.run("seconds 1");
             Assert.False(siren_light());
+            back_to_normal(play);
         });
     }
 
@@ -102,6 +116,7 @@ public class BoosterTests
             play.run("seconds 2.5");
             Assert.False(siren_light());
             Assert.InRange(Play.car.get_current_speed(), 40f, 41f);
+            back_to_normal(play);
         });
     }
 
