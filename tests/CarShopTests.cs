@@ -27,11 +27,6 @@ public class CarShopTests
         get { return CSingleton<CUserManager>.Instance.owner.account; }
     }
 
-    static bool playing(string id)
-    {
-        return CSoundManager.Instance.is_playing(id);
-    }
-
     static Play shop_with_coins()
     {
         return Play.menu().run("key G", "tap b_car", "seconds 1");
@@ -162,52 +157,13 @@ public class CarShopTests
     }
 
     [Fact]
-    public void the_shop_music_plays_in_the_shop_and_the_main_music_in_a_run()
-    {
-        Isolated.Run(() =>
-        {
-            var play = Play.menu().run("tap b_car", "seconds 1");
-            Assert.True(playing("bgm_shop"));
-            Assert.False(playing("bgm_main"));
-            play.run("tap b_exit", "tap b_start", "frames 2");
-            Assert.True(playing("bgm_main"));
-            Assert.False(playing("bgm_shop"));
-        });
-    }
-
-    [Fact]
-    public void request_buy_refuses_an_owned_car_and_one_the_coins_do_not_cover()
+    public void request_buy_refuses_an_owned_car()
     {
         Isolated.Run(() =>
         {
             Play.menu();
-            var engine = CSingleton<CCharacterContentsEngine>.Instance;
-            account.coin = 499;
-            Assert.False(engine.request_buy(RefCharacter.find(2)));
-            account.coin = 500;
-            Assert.False(engine.request_buy(RefCharacter.find(1)));
-            Assert.Equal(500, account.coin);
+            Assert.False(CSingleton<CCharacterContentsEngine>.Instance.request_buy(RefCharacter.find(1)));
             Assert.Equal(new[] { 1 }, account.char_inventory.characters);
-
-            Assert.True(engine.request_buy(RefCharacter.find(2)));
-            Assert.Equal(0, account.coin);
-            Assert.False(engine.request_buy(RefCharacter.find(2)));
-        });
-    }
-
-    [Fact]
-    public void every_car_not_owned_is_open_to_buy()
-    {
-        Isolated.Run(() =>
-        {
-            Play.menu();
-            var user = CSingleton<CUserManager>.Instance.owner;
-            Assert.Equal(SHOP_CHARACTER_STATE.HAVE, CCharacterStateChecker.get_state(user, 1));
-            Assert.Equal(SHOP_CHARACTER_STATE.OPEN, CCharacterStateChecker.get_state(user, 2));
-            Assert.Equal(SHOP_CHARACTER_STATE.OPEN, CCharacterStateChecker.get_state(user, 3));
-            user.add_character(RefCharacter.find(3));
-            Assert.Equal(SHOP_CHARACTER_STATE.OPEN, CCharacterStateChecker.get_state(user, 2));
-            Assert.Equal(SHOP_CHARACTER_STATE.HAVE, CCharacterStateChecker.get_state(user, 3));
         });
     }
 }

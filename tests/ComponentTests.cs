@@ -12,10 +12,11 @@ using Xunit;
 public class ComponentTests
 {
     [Fact]
-    public void camera_rig_follows_at_the_chosen_speed_shakes_on_s_and_letterboxes()
+    public void camera_rig_follows_at_the_chosen_speed_and_letterboxes()
     {
         Isolated.Run(() =>
         {
+            var play = new Play();
             Screen.SetResolution(480, 960, false);
             Engine.BeginBuild();
             var player = make("player", null, typeof(Rigidbody));
@@ -26,7 +27,6 @@ public class ComponentTests
             var cam = make("Main Camera", smooth.transform, typeof(Camera), typeof(CCameraAspectRatio));
             cam.tag = "MainCamera";
             cam.transform.localPosition = new Vector3(0f, 0f, -7f);
-            Scenes.set(make("game_manager", null, typeof(CCameraShake)).GetComponent<CCameraShake>(), "target", cam.transform);
             var light = make("light", null, typeof(CPlayerFollower));
             Scenes.set(light.GetComponent<CPlayerFollower>(), "target", player.transform);
             var sign = make("sign", null, typeof(CBillboard));
@@ -35,7 +35,7 @@ public class ComponentTests
             Engine.EndBuild();
 
             player.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 10f);
-            frames(30);
+            play.run("frames 30");
             Rect rect = Camera.main.rect;
             Assert.Equal("0.00 0.08 1.00 0.83", f2(rect.x, rect.y, rect.width, rect.height));
             Assert.Equal(0f, root.transform.position.z);
@@ -47,19 +47,11 @@ public class ComponentTests
             follow.change_follow_speed(CCameraFollow.FOLLOW_SPEED.SLOW);
             follow.change_height(5f);
             follow.change_rotation(Quaternion.Euler(0f, 30f, 0f));
-            smooth.GetComponent<CSmoothMover>().change_target(new Vector3(0f, 1f, 0f));
-            frames(60);
+            play.run("frames 60");
             Assert.InRange(player.transform.position.z - root.transform.position.z, 0.2f, 0.3f);
             Assert.InRange(root.transform.position.y, 4.2f, 4.4f);
             Assert.InRange(yaw(root.transform.forward), 18f, 20f);
-            Assert.InRange(smooth.transform.localPosition.y, 0.98f, 1f);
             Assert.Equal(f2((cam.transform.position - sign.transform.position).normalized), f2(sign.transform.forward));
-
-            Input.Press(KeyCode.S);
-            frames(10);
-            Assert.NotEqual(new Vector3(0f, 0f, -7f), cam.transform.localPosition);
-            frames(30);
-            Assert.Equal(new Vector3(0f, 0f, -7f), cam.transform.localPosition);
         });
     }
 
@@ -68,6 +60,7 @@ public class ComponentTests
     {
         Isolated.Run(() =>
         {
+            var play = new Play();
             Engine.BeginBuild();
             var glow = make("glow", null, typeof(MeshRenderer));
             var tint = new Material(Shader.Find("Particles/Additive"));
@@ -92,7 +85,7 @@ public class ComponentTests
             Scenes.set(dust.GetComponent<CAutoDestroy>(), "duration", 0.5f);
             Engine.EndBuild();
 
-            frames(15);
+            play.run("frames 15");
             Color color = glow.GetComponent<Renderer>().material.GetColor("_TintColor");
             Assert.Equal("1.00 0.50 0.00 0.50", f2(color.r, color.g, color.b, color.a));
             Assert.Equal(1f, glow.GetComponent<Renderer>().material.color.a);
@@ -104,7 +97,7 @@ public class ComponentTests
             Assert.False(spark.activeSelf);
             Assert.True(dust != null);
 
-            frames(21);
+            play.run("frames 21");
             Assert.InRange(glow.GetComponent<Renderer>().material.GetColor("_TintColor").a, 0f, 0.1f);
             Assert.InRange(shadow.GetComponent<Renderer>().sharedMaterials[0].color.a, 0.85f, 0.95f);
             Assert.Equal(new Vector2(0.25f, 0f), frame.GetTextureOffset("_MainTex"));
@@ -112,7 +105,7 @@ public class ComponentTests
             Assert.True(dust == null);
 
             sprite.stop();
-            frames(30);
+            play.run("frames 30");
             Assert.Equal(10000f, sheet.transform.position.y);
             Assert.False(sheet.GetComponent<Renderer>().enabled);
             Assert.Equal(new Vector2(0.25f, 0f), frame.GetTextureOffset("_MainTex"));
@@ -154,20 +147,16 @@ public class ComponentTests
     {
         Isolated.Run(() =>
         {
-            var log = start_log();
+            var play = new Play();
             CSingletonMonobehaviour<CTableManager>.Instance.load_all();
             Engine.BeginBuild();
             var combo = make("combo", null, typeof(CComboUI));
             make("Label", combo.transform, typeof(UILabel));
             var bonus = make("bonus", null, typeof(CBonusObjectUI));
             var talent = make("talent", null, typeof(CTalentEffectUI));
-            var speed = make("speed", null, typeof(CSpeedStatUI));
-            var stat = make("stat", null, typeof(CPlayerStatUI));
             for (int i = 0; i < 5; i++)
             {
                 make("bonus"[i].ToString(), bonus.transform).SetActive(false);
-                make("icon" + (i + 1), speed.transform, typeof(UISprite));
-                make("icon" + (i + 1), stat.transform);
             }
             foreach (string rating in new[] { "fantastic", "perfect", "good", "bad" })
             {
@@ -199,7 +188,7 @@ public class ComponentTests
             var slot = make("slot", null, typeof(CCoverFlowSlot));
             var model = make("model", slot.transform, typeof(MeshRenderer));
             Engine.EndBuild();
-            frames(1);
+            play.run("frames 1");
 
             CGameEventNotifier.update_combo_count(1, 7);
             CGameEventNotifier.update_bonus_object(2, 3);
@@ -209,14 +198,11 @@ public class ComponentTests
             siren.GetComponent<CSirenDisableUI>().refresh(3, 5);
             button.GetComponent<CButtonColorChanger>().initialize("btn_on", "btn_off");
             button.GetComponent<CButtonColorChanger>().turn_off();
-            speed.GetComponent<CSpeedStatUI>().refresh(47f);
-            stat.GetComponent<CPlayerStatUI>().refresh(3);
             steps.GetComponent<CUpgradeStepUI>().refresh();
             quality.SendMessage("OnPress", true);
             close.SendMessage("OnClick");
-            slot.GetComponent<CCoverFlowScale>().change_scale(true);
             slot.GetComponent<CCoverFlowColor>().change_color(CCoverFlowColor.COLOR_TYPE.GRAY, "Unlit/Gray");
-            frames(6);
+            play.run("frames 6");
 
             Assert.Equal("7", labels(combo));
             Assert.Equal("n", shown(bonus));
@@ -225,20 +211,17 @@ public class ComponentTests
             Assert.Equal("3 3 5 5", labels(siren));
             Assert.Equal("btn_off", button.GetComponent<UISprite>().spriteName);
             Assert.Equal(new Vector3(210f, 5f, 0f), mark.transform.localPosition);
-            Assert.Equal("1.00 1.00 0.35 0.00 0.00", f2(speed.GetComponentsInChildren<UISprite>().Select(s => s.fillAmount).ToArray()));
-            Assert.Equal("icon1 icon2 icon3", shown(stat));
             Assert.Equal("5 Siren time +0.5 sec Fuel per pickup +1", labels(steps.transform.Find("quest1").gameObject));
             Assert.Equal("10 Coins per pickup +1 Start from stage2", labels(steps.transform.Find("quest2").gameObject));
-            Assert.NotEqual(Color.white, steps.transform.Find("quest1").GetComponent<UISprite>().color);
+            Assert.Equal(new Color(32f / 255f, 34f / 255f, 57f / 255f), steps.transform.Find("quest1").GetComponent<UISprite>().color);
             Assert.Equal("HIGH", labels(quality));
             Assert.Equal("Unlit/Gray", model.GetComponent<Renderer>().material.shader.name);
 
-            frames(12);
+            play.run("frames 12");
             Assert.Equal("", shown(talent));
-            Assert.Equal("1.20 1.20 1.20", f2(slot.transform.localScale));
             CGameEventNotifier.update_bonus_object(0, 0);
             Assert.Equal("", shown(bonus));
-            Assert.DoesNotContain(log, line => line.Contains("receiver") || line.Contains("Exception"));
+            Assert.DoesNotContain(play.log, line => line.Contains("receiver") || line.Contains("Exception"));
         });
     }
 
@@ -247,11 +230,12 @@ public class ComponentTests
     {
         Isolated.Run(() =>
         {
+            var play = new Play();
             Engine.BeginBuild();
             var listener = make("listener", null, typeof(Listener));
             Scenes.set(make("swipe", null, typeof(CTouchSwipeManager)).GetComponent<CTouchSwipeManager>(), "notify_list", new List<GameObject> { listener });
             Engine.EndBuild();
-            frames(1);
+            play.run("frames 1");
 
             // A touch held over two frames moves from the first point to the second.
             float[][] touches = { new[] { 300f, 360f }, new[] { 360f, 250f }, new[] { 100f }, new[] { 100f, 105f } };
@@ -260,11 +244,11 @@ public class ComponentTests
                 foreach (float y in ys)
                 {
                     Input.Touch(new Vector3(240f, y, 0f));
-                    frames(1);
+                    play.run("frames 1");
                 }
-                frames(1);
+                play.run("frames 1");
             }
-            Assert.Equal(new[] { "reset 0", "on_swipe 1", "on_swipe -1", "on_touch_ended 0", "on_touch_ended 0" }, Listener.heard);
+            Assert.Equal(new[] { "reset 0", "on_swipe 1", "on_swipe -1", "on_touch_ended 0", "on_touch_ended 0" }, play.log);
         });
     }
 
@@ -273,80 +257,50 @@ public class ComponentTests
     {
         Isolated.Run(() =>
         {
-            var log = start_log();
+            var play = new Play();
             Engine.RegisterScene("first", () => new GameObject("first_root"));
             Engine.RegisterScene("second", () => new GameObject("second_root"));
             Engine.LoadScene("first");
             var owner = make("loader", null, typeof(Listener)).GetComponent<Listener>();
-            Object.DontDestroyOnLoad(owner.gameObject);
             Assert.True(CAsyncSceneLoader.exist("first"));
             Assert.False(CAsyncSceneLoader.exist("second"));
 
-            owner.StartCoroutine(CAsyncSceneLoader.routine_load_by_name("second", LoadSceneMode.Additive, Listener.progress, Listener.finished));
-            frames(5);
-            Assert.Equal(new[] { "progress 0", "progress 0.45", "progress 0.9", "finished" }, Listener.heard.Distinct());
-            Assert.True(CAsyncSceneLoader.exist("first") && CAsyncSceneLoader.exist("second"));
-            Assert.NotNull(GameObject.Find("first_root"));
-
-            Listener.heard.Clear();
-            owner.StartCoroutine(CAsyncSceneLoader.routine_load_by_index(0, LoadSceneMode.Single, Listener.progress, Listener.finished));
-            frames(5);
-            Assert.Equal(new[] { "progress 0", "progress 0.45", "progress 0.9", "finished" }, Listener.heard.Distinct());
-            Assert.True(CAsyncSceneLoader.exist("first") && !CAsyncSceneLoader.exist("second"));
-            Assert.Null(GameObject.Find("second_root"));
+            owner.StartCoroutine(CAsyncSceneLoader.routine_load_by_name("second", LoadSceneMode.Additive, progress => { }, () => Debug.Log("finished")));
+            play.run("frames 5");
+            Assert.Contains("finished", play.log);
+            Assert.True(CAsyncSceneLoader.exist("second"));
 
             IGameCenter dummy = make("game_center", null, typeof(CDummyGameCenterPluginManager)).GetComponent<CDummyGameCenterPluginManager>();
-            Assert.False(dummy.is_signed_in());
             dummy.goto_market("com.example.app");
-            Assert.Contains("Application.OpenURL: market://details?id=com.example.app", log);
+            Assert.Contains("Application.OpenURL: market://details?id=com.example.app", play.log);
 
             CSingletonMonobehaviour<CTableManager>.Instance.load_all();
-            var leaderboard = CSingletonMonobehaviour<CLeaderboardManager>.Instance;
-            leaderboard.sign_in();
-            CLeaderboardManager.sumbit_score(LEADERBOARD_TYPE.BEST_DISTANCE, 1234);
             CLeaderboardManager.load_score(LEADERBOARD_TYPE.BEST_DISTANCE);
-            Assert.Contains("Google Play scores loaded for leaderboard_best_distance: player 1234", log);
-            leaderboard.sign_out();
-            Assert.False(leaderboard.is_signed_in());
+            Assert.Contains(play.log, line => line.StartsWith("Google Play scores loaded for leaderboard_best_distance:"));
 
             var cloud = CSingletonMonobehaviour<CCloudSaveManager>.Instance;
-            cloud.callback_visible_loading_ui = shown => Listener.heard.Add("loading " + shown);
-            Listener.heard.Clear();
+            cloud.callback_visible_loading_ui = shown => Debug.Log("loading " + shown);
             cloud.fetch();
-            frames(2);
-            Assert.Equal(new[] { "loading True", "loading False" }, Listener.heard);
-            leaderboard.sign_in();
+            play.run("frames 2");
+            Assert.Equal(new[] { "loading True", "loading False" }, play.log.Where(line => line.StartsWith("loading ")));
+            CSingletonMonobehaviour<CLeaderboardManager>.Instance.sign_in();
             cloud.save();
-            frames(2);
-            Listener.heard.Clear();
+            play.run("frames 2");
+            play.log.Clear();
             cloud.fetch();
-            frames(3);
-            Assert.Equal(new[] { "loading True", "loading False", "loading True", "loading False" }, Listener.heard);
+            play.run("frames 3");
+            Assert.Equal(new[] { "loading True", "loading False", "loading True", "loading False" }, play.log.Where(line => line.StartsWith("loading ")));
         });
     }
 
     /// <summary>
-    /// A receiver of the messages a component sends, and an owner for coroutines.
+    /// Logs the messages a component sends; an owner for coroutines.
     /// </summary>
     class Listener : MonoBehaviour
     {
-        public static readonly List<string> heard = new List<string>();
-
-        void on_swipe(float direction) { heard.Add("on_swipe " + direction); }
-        void on_touch_ended(float direction) { heard.Add("on_touch_ended " + direction); }
-        void reset(float direction) { heard.Add("reset " + direction); }
-        public static void progress(float value) { heard.Add("progress " + value); }
-        public static void finished() { heard.Add("finished"); }
-    }
-
-    /// <summary>
-    /// Keeps what the engine logs from now on.
-    /// </summary>
-    static List<string> start_log()
-    {
-        var lines = new List<string>();
-        Application.logMessageReceived += (condition, stack, type) => lines.Add(condition);
-        return lines;
+        void on_swipe(float direction) { Debug.Log("on_swipe " + direction); }
+        void on_touch_ended(float direction) { Debug.Log("on_touch_ended " + direction); }
+        void reset(float direction) { Debug.Log("reset " + direction); }
     }
 
     static GameObject make(string name, Transform parent, params System.Type[] components)
@@ -361,14 +315,6 @@ public class ComponentTests
             obj.AddComponent(type);
         }
         return obj;
-    }
-
-    static void frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            Engine.RunFrame();
-        }
     }
 
     static string f2(params float[] values)

@@ -24,7 +24,7 @@ public static class Isolated
         protected override Assembly Load(AssemblyName name)
         {
             string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-            bool own = name.Name == "Tests" || name.Name == "Host" || name.Name == "Assembly-CSharp" || name.Name == "Stubs" || name.Name == "Newtonsoft.Json";
+            bool own = name.Name == "Tests" || name.Name == "Host" || name.Name == "Assembly-CSharp" || name.Name == "Stubs";
             return own ? LoadFromAssemblyPath(path) : null;
         }
     }

@@ -163,7 +163,7 @@ public class OptionTests
             play.run("tap b_option", "tap b_download", "frames 2");
             Assert.Contains("[popup_download]", play.screen());
             Assert.Equal(777, saved().coin);
-            Assert.True(GoogleMobileAd.Banners.TrueForAll(banner => banner.IsDestroyed));
+            Assert.True(Assert.Single(GoogleMobileAd.Banners).IsDestroyed);
 
             play.run("tap b_cancel", "frames 2", "key G");
             GooglePlaySavedGamesManager.Instance.PutConflictingSnapshot(SNAPSHOT, "older", profile(555, RefStoreInapp.REWARD_ADV_SKIP_TYPE.NONE), 0L);

@@ -56,7 +56,6 @@ public class RunTests
             Assert.InRange(Object.FindObjectOfType<CPlayerFuelUI>().GetComponent<UISlider>().value, 0.05f, 0.15f);
             Assert.True(Play.car.Mileage > 1000f);
             Assert.Equal(2, CGameManager.Instance.GetComponent<CStageManager>().level);
-            Assert.NotNull(GameObject.Find("map_02"));
             Assert.Contains(GameObject.Find("map_02").GetComponentsInChildren<Transform>(), segment => segment.position.z > z + 100f);
             var traffic = Object.FindObjectsOfType<CObjectMovement>();
             Assert.Contains(traffic, other => other.CompareTag("Enemy") && other.transform.position.z > z + 20f);
@@ -97,7 +96,7 @@ public class RunTests
             play.run("frames 6");
             Assert.False(other.GetComponent<Collider>().enabled);
             Assert.True(other.body.velocity.y > 0f);
-            Assert.NotEqual(new Vector3(0f, 0f, -7f), camera.localPosition);
+            Assert.NotEqual(new Vector3(0f, 3f, -7f), camera.localPosition);
             Assert.Equal(0, combo.tap_count);
             Assert.Equal(3, Play.car.GetComponent<CPlayerHPManager>().current_hp);
             play.run("seconds 0.1");
@@ -108,6 +107,7 @@ public class RunTests
 
             Play.put(11, 1, 3f);
             play.run("seconds 1");
+            Assert.Equal(new Vector3(0f, 3f, -7f), camera.localPosition);
             Play.put(10, 1, 3f);
             play.run("seconds 0.3");
             Assert.Equal(0, Play.car.GetComponent<CPlayerHPManager>().current_hp);

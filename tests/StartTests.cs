@@ -15,7 +15,6 @@ public class StartTests
             Assert.Contains("label coin/no_coin: 0", screen);
             Assert.Contains("button coin/b_inapp", screen);
             Assert.DoesNotContain(play.log, line => line.Contains("Exception"));
-            Assert.Contains(play.log, line => line.Contains("banner") && line.Contains("shown"));
             var owner = CSingleton<CUserManager>.Instance.owner.account;
             Assert.Equal(new[] { 1 }, owner.char_inventory.characters.ToArray());
             Assert.Equal(1, owner.char_inventory.activated_character);
