@@ -12,7 +12,7 @@ namespace DG.Tweening
         /// </summary>
         public static Tweener DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut)
         {
-            return Tweener.Start(new Tweener(target, duration, strength, vibrato, randomness, snapping, fadeOut));
+            return Tweener.Start(new Tweener(target, duration, strength, vibrato, randomness, fadeOut));
         }
     }
 }

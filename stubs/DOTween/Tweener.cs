@@ -17,7 +17,6 @@ namespace DG.Tweening
         readonly float strength;
         readonly float step;
         readonly float randomness;
-        readonly bool snapping;
         readonly bool fadeOut;
         readonly Vector3 origin;
 
@@ -28,14 +27,13 @@ namespace DG.Tweening
         Vector3 step_from;
         Vector3 step_to;
 
-        internal Tweener(Transform target, float duration, float strength, int vibrato, float randomness, bool snapping, bool fadeOut)
+        internal Tweener(Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
         {
             this.target = target;
             this.duration = duration;
             this.strength = strength;
             this.step = 1f / Mathf.Max(1, vibrato);
             this.randomness = randomness;
-            this.snapping = snapping;
             this.fadeOut = fadeOut;
             origin = target.localPosition;
             direction = RandomDirection();
@@ -97,12 +95,7 @@ namespace DG.Tweening
             }
 
             Vector3 offset = Vector3.Lerp(step_from, step_to, 1f - (step_end - elapsed) / step);
-            Vector3 pos = origin + offset;
-            if (snapping)
-            {
-                pos = new Vector3(Mathf.RoundToInt(pos.x), Mathf.RoundToInt(pos.y), Mathf.RoundToInt(pos.z));
-            }
-            target.localPosition = pos;
+            target.localPosition = origin + offset;
         }
 
         /// <summary>

@@ -22,14 +22,5 @@ namespace SA.Common.Models
         {
             get { return Error == null; }
         }
-
-        public Result()
-        {
-        }
-
-        public Result(Error error)
-        {
-            Error = error;
-        }
     }
 }

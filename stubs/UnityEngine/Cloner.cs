@@ -1,9 +1,8 @@
 // Not a Unity type: how the stand-in's Instantiate copies an object as Unity does. The copy gets the
 // same tree, tags, layers, active flags and local transforms; serialized fields (public or
-// [SerializeField], of serializable types) are copied, references inside the copy point into the
-// copy, and the rest start at defaults. Awake runs once the copy is whole.
+// [SerializeField], of serializable types other than lists) are copied, object references unchanged,
+// and the rest start at defaults. Awake runs once the copy is whole.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -24,7 +23,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component c && !(c is Transform))
                 {
-                    CopyFields(c, pair.Value, typeof(Object), map);
+                    CopyFields(c, pair.Value, typeof(Object));
                 }
             }
             Engine.EndBuild();
@@ -56,7 +55,7 @@ namespace UnityEngine
             return copy;
         }
 
-        private static void CopyFields(object source, object target, Type stop, Dictionary<Object, Object> map)
+        private static void CopyFields(object source, object target, Type stop)
         {
             for (Type t = source.GetType(); t != null && t != stop; t = t.BaseType)
             {
@@ -65,7 +64,7 @@ namespace UnityEngine
                     bool marked = f.IsPublic ? !f.IsNotSerialized : f.IsDefined(typeof(SerializeField), false);
                     if (marked && !f.IsInitOnly && Serializable(f.FieldType))
                     {
-                        f.SetValue(target, CopyValue(f.GetValue(source), map));
+                        f.SetValue(target, CopyValue(f.GetValue(source)));
                     }
                 }
             }
@@ -81,44 +80,26 @@ namespace UnityEngine
             {
                 return Serializable(t.GetElementType());
             }
-            if (t.IsGenericType)
-            {
-                return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
-            }
             return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
         }
 
-        private static object CopyValue(object value, Dictionary<Object, Object> map)
+        private static object CopyValue(object value)
         {
-            if (value == null || value is string || value.GetType().IsValueType)
+            if (value == null || value is string || value.GetType().IsValueType || value is Object)
             {
                 return value;
-            }
-            if (value is Object o)
-            {
-                Object mapped;
-                return map.TryGetValue(o, out mapped) ? mapped : o;
             }
             if (value is Array array)
             {
                 Array copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
                 for (int i = 0; i < array.Length; i++)
                 {
-                    copy.SetValue(CopyValue(array.GetValue(i), map), i);
-                }
-                return copy;
-            }
-            if (value is IList list)
-            {
-                var copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list)
-                {
-                    copy.Add(CopyValue(item, map));
+                    copy.SetValue(CopyValue(array.GetValue(i)), i);
                 }
                 return copy;
             }
             object instance = Activator.CreateInstance(value.GetType(), true);
-            CopyFields(value, instance, typeof(object), map);
+            CopyFields(value, instance, typeof(object));
             return instance;
         }
     }

@@ -61,11 +61,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponentInParent<T>();
         }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            gameObject.SendMessage(methodName, value);
-        }
     }
 
     public class Behaviour : Component
@@ -122,11 +117,6 @@ namespace UnityEngine
             }
             var routine = (IEnumerator)method.Invoke(this, value == null ? null : new[] { value });
             return Engine.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, co => co.routine == routine);
         }
 
         public void StopCoroutine(Coroutine routine)

@@ -51,7 +51,6 @@ namespace UnityEngine
                 }
                 return projectPath;
             }
-            set { projectPath = value; }
         }
 
         #region scenes
@@ -488,10 +487,6 @@ namespace UnityEngine
             {
                 co.resumeTime = Time.time + seconds.seconds;
             }
-            else if (co.wait is IEnumerator nested)
-            {
-                co.wait = StartCoroutine(co.owner, nested, null);
-            }
         }
 
         private static bool Ready(Coroutine co, bool endOfFrame)
@@ -511,10 +506,6 @@ namespace UnityEngine
             if (co.wait is Coroutine nested)
             {
                 return nested.done;
-            }
-            if (co.wait is AsyncOperation operation)
-            {
-                return operation.isDone;
             }
             return true;
         }

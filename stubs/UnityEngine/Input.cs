@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         None = 0,
         Escape = 27,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        D = 100, G = 103, S = 115,
         Mouse0 = 323
     }
 

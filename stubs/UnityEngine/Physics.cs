@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
         Impulse
     }
 
@@ -41,7 +40,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force / m_Mass : force * Time.fixedDeltaTime / m_Mass;
+            velocity += force / m_Mass;
         }
     }
 
@@ -114,11 +113,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public static class Physics
@@ -126,11 +120,6 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         private static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {

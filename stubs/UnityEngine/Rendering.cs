@@ -125,8 +125,7 @@ namespace UnityEngine
     public enum LightShadows
     {
         None,
-        Hard,
-        Soft
+        Hard
     }
 
     public class Light : Behaviour
@@ -143,11 +142,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string state { get; private set; }
-
         public void Play(string stateName)
         {
-            state = stateName;
         }
     }
 

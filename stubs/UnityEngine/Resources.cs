@@ -1,9 +1,9 @@
 // Stand-in for Unity's Resources and the assets it loads from the project's Resources/ folder:
 // .json .txt .csv as TextAsset, .prefab as a GameObject prefab, .png as Texture2D, .wav as AudioClip.
-// A prefab is JSON: {"name", "tag", "layer", "active", "position", "rotation" (Euler), "scale",
+// A prefab is JSON: {"name", "tag", "layer", "active", "position", "scale",
 // "components": [{"type": "BoxCollider", "isTrigger": true, ...}], "children": [...]}; every other key
-// of a component sets the field or property of that name. [x,y,z] is a Vector3, [[t,v],...] an
-// AnimationCurve, and a string given to an object reference is a path inside the prefab.
+// of a component sets the field or property of that name. [x,y,z] is a Vector3 and [[t,v],...] an
+// AnimationCurve.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,8 +22,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public enum TextureFormat
@@ -35,8 +33,6 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
@@ -69,7 +65,7 @@ namespace UnityEngine
                     : File.Exists(file + ".json") ? Text(file + ".json")
                     : File.Exists(file + ".txt") ? Text(file + ".txt")
                     : File.Exists(file + ".csv") ? Text(file + ".csv")
-                    : File.Exists(file + ".png") ? Image(file + ".png")
+                    : File.Exists(file + ".png") ? new Texture2D(0, 0)
                     : File.Exists(file + ".wav") ? Sound(file + ".wav")
                     : null;
                 if (asset != null)
@@ -84,13 +80,6 @@ namespace UnityEngine
         private static Object Text(string file)
         {
             return new TextAsset { text = File.ReadAllText(file) };
-        }
-
-        // The size is read from the PNG header.
-        private static Object Image(string file)
-        {
-            byte[] b = File.ReadAllBytes(file);
-            return new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
         }
 
         // The length is the data size over the byte rate in the WAV header.
@@ -111,7 +100,7 @@ namespace UnityEngine
             {
                 foreach (JProperty p in pair.Value.Properties().Where(p => p.Name != "type"))
                 {
-                    SetMember(pair.Key, p.Name, p.Value, root);
+                    SetMember(pair.Key, p.Name, p.Value);
                 }
             }
             return root;
@@ -133,15 +122,11 @@ namespace UnityEngine
             go.SetActive((bool?)node["active"] ?? true);
             if (node["position"] != null)
             {
-                go.transform.localPosition = (Vector3)Convert(node["position"], typeof(Vector3), null);
-            }
-            if (node["rotation"] != null)
-            {
-                go.transform.localRotation = Quaternion.Euler((Vector3)Convert(node["rotation"], typeof(Vector3), null));
+                go.transform.localPosition = (Vector3)Convert(node["position"], typeof(Vector3));
             }
             if (node["scale"] != null)
             {
-                go.transform.localScale = (Vector3)Convert(node["scale"], typeof(Vector3), null);
+                go.transform.localScale = (Vector3)Convert(node["scale"], typeof(Vector3));
             }
             foreach (JObject c in node["components"] ?? new JArray())
             {
@@ -177,7 +162,7 @@ namespace UnityEngine
             return type;
         }
 
-        private static void SetMember(object target, string name, JToken value, GameObject root)
+        private static void SetMember(object target, string name, JToken value)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -185,20 +170,20 @@ namespace UnityEngine
                 FieldInfo f = t.GetField(name, flags);
                 if (f != null)
                 {
-                    f.SetValue(target, Convert(value, f.FieldType, root));
+                    f.SetValue(target, Convert(value, f.FieldType));
                     return;
                 }
                 PropertyInfo p = t.GetProperty(name, flags);
                 if (p != null && p.CanWrite)
                 {
-                    p.SetValue(target, Convert(value, p.PropertyType, root));
+                    p.SetValue(target, Convert(value, p.PropertyType));
                     return;
                 }
             }
             throw new Exception(string.Format("{0} has no member {1}", target.GetType().Name, name));
         }
 
-        private static object Convert(JToken value, Type type, GameObject root)
+        private static object Convert(JToken value, Type type)
         {
             float[] n = value is JArray numbers && numbers.All(v => v.Type == JTokenType.Integer || v.Type == JTokenType.Float)
                 ? numbers.Select(v => (float)v).ToArray() : null;
@@ -210,43 +195,9 @@ namespace UnityEngine
             {
                 return new Vector2(n[0], n[1]);
             }
-            if (type == typeof(Color))
-            {
-                return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
-            }
             if (type == typeof(AnimationCurve))
             {
                 return new AnimationCurve(value.Select(k => new Keyframe((float)k[0], (float)k[1])).ToArray());
-            }
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                string path = (string)value;
-                Transform t = path.Length == 0 ? root.transform : root.transform.Find(path);
-                return type == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(type);
-            }
-            if (type.IsEnum)
-            {
-                return Enum.Parse(type, (string)value);
-            }
-            if (type.IsArray)
-            {
-                Type element = type.GetElementType();
-                Array array = Array.CreateInstance(element, value.Count());
-                int i = 0;
-                foreach (JToken item in value)
-                {
-                    array.SetValue(Convert(item, element, root), i++);
-                }
-                return array;
-            }
-            if (value is JObject members && !type.IsPrimitive && type != typeof(string))
-            {
-                object instance = Activator.CreateInstance(type, true);
-                foreach (JProperty p in members.Properties())
-                {
-                    SetMember(instance, p.Name, p.Value, root);
-                }
-                return instance;
             }
             return value.ToObject(type);
         }
