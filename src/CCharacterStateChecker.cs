@@ -28,6 +28,6 @@ public static class CCharacterStateChecker
         if (open_char.refitem.idx == refchar_idx)
             return SHOP_CHARACTER_STATE.OPEN;
 
-        return SHOP_CHARACTER_STATE.OPEN;
+        return SHOP_CHARACTER_STATE.LOCK;
     }
 }

@@ -35,11 +35,9 @@ public class CGameOverUI : MonoBehaviour {
 
 		label_distance.refresh(CGameUtility.convert_to_comma(result.distance));
 
-		// The best label is filled with this run's distance, and the new badge is always hidden
-		// here.
-		label_best_distance.refresh(CGameUtility.convert_to_comma(result.distance));
+		label_best_distance.refresh(CGameUtility.convert_to_comma(CSingleton<CUserManager>.Instance.owner.account.record_data.best_distance));
 		label_coin.text = CGameUtility.convert_to_comma(result.total_reward_coin);
-		obj_new.SetActive(false);
+		obj_new.SetActive(result.is_new_distance);
 	}
 
 	void on_ad(){

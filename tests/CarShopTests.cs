@@ -72,8 +72,11 @@ public class CarShopTests
             Assert.Equal(2, centred().refcharacter.refitem.idx);
             Assert.Equal(new[] { 1f, 1.2f, 1f }, slots().Select(s => s.transform.localScale.x));
 
+            // Car 3 stays locked until car 2 is bought; its unlock button only shows the cost.
             play.run("drag Scroll Zone -300 0", "seconds 1");
-            Assert.Contains("sprite speed/icon5\n  button b_buy\n  label b_buy/txt: 1,500\n", play.screen());
+            screen = play.screen();
+            Assert.Contains("sprite speed/icon5\n  label b_unlock/txt: 1,500\n", screen);
+            Assert.DoesNotContain("b_buy", screen);
             Assert.Equal(3, centred().refcharacter.refitem.idx);
 
             play.run("drag Scroll Zone 600 0", "seconds 1");
@@ -141,7 +144,9 @@ public class CarShopTests
         string folder = Isolated.NewFolder();
         Isolated.Run(() =>
         {
-            var play = shop_with_coins().run("drag Scroll Zone -600 0", "seconds 1", "tap b_buy", "tap b_ok", "drag Scroll Zone 600 0", "seconds 1", "tap b_play");
+            var play = shop_with_coins().run("drag Scroll Zone -300 0", "seconds 1", "tap b_buy", "tap b_ok", "drag Scroll Zone -300 0", "seconds 1");
+            Assert.Contains("button b_buy\n  label b_buy/txt: 1,500\n", play.screen());
+            play.run("tap b_buy", "tap b_ok", "drag Scroll Zone 600 0", "seconds 1", "tap b_play");
             Assert.Contains("[main_button]", play.screen());
             Assert.DoesNotContain("[car]", play.screen());
             Assert.Equal("police_car_01(Clone)", driven_model());
@@ -150,9 +155,9 @@ public class CarShopTests
         Isolated.Run(() =>
         {
             Play.menu();
-            Assert.Equal(new[] { 1, 3 }, account.char_inventory.characters);
+            Assert.Equal(new[] { 1, 2, 3 }, account.char_inventory.characters);
             Assert.Equal(1, account.char_inventory.activated_character);
-            Assert.Equal(8500, account.coin);
+            Assert.Equal(8000, account.coin);
         }, folder);
     }
 

@@ -175,6 +175,8 @@ public class RunTests
             int coins = Mathf.CeilToInt(10f * Mathf.Log(1f + distance / 100f));
             string screen = play.screen();
             Assert.Contains("label result/distance: " + distance, screen);
+            Assert.Contains("label result/best_no: " + distance, screen);
+            Assert.Contains("label result/new: NEW", screen);
             Assert.Contains("label result/no_coin: " + coins, screen);
             Assert.Contains("label coin/no_coin: " + coins, screen);
             var saved = CSingleton<CSaveFileManager>.Instance.load().account;
@@ -185,6 +187,15 @@ public class RunTests
             play.run("tap b_start", "frames 2");
             Assert.Contains("label coin/no_coin: " + coins, play.screen());
             Assert.Contains("[main_button]", play.screen());
+
+            // A shorter run shows the saved best, with no badge.
+            play.run("tap b_start", "frames 2");
+            CGameManager.Instance.decrease_time(100f);
+            play.run("seconds 3");
+            Assert.True(Play.car.Mileage < distance);
+            screen = play.screen();
+            Assert.Contains("label result/best_no: " + distance, screen);
+            Assert.DoesNotContain("result/new", screen);
         });
     }
 }
