@@ -630,6 +630,7 @@ public class CGameManager : CSingletonMonobehaviour<CGameManager>
 
     public void reload_scene()
     {
+        CGameEventNotifier.reset();
         SceneManager.LoadScene("game_v2");
     }
 

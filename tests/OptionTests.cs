@@ -149,6 +149,15 @@ public class OptionTests
             Assert.Equal(0, saved().coin);
             play.run("tap b_cancel", "frames 2");
             Assert.Contains("label coin/no_coin: 0", play.screen());
+
+            // The reloaded scene's run takes the siren and steers as a first one does.
+            play.run("seconds 3", "tap b_start", "frames 2");
+            Play.no_traffic();
+            play.run("seconds 3", "tap siren_on", "seconds 10");
+            Assert.InRange(Play.car.get_current_speed(), 40f, 41f);
+            Assert.InRange(Camera.main.transform.position.y, 2.9f, 3.1f);
+            play.run("tap left", "seconds 2");
+            Assert.Equal(-2.5f, Play.car.transform.position.x, 2);
             Assert.DoesNotContain(play.log, line => line.Contains("Exception"));
         });
     }
