@@ -48,7 +48,7 @@ public class CAlphAnimation : MonoBehaviour
 			var duration = 1 / elapsed_time;
 
 			prev_time = Time.time;
-			while ((Time.time - prev_time) < (elapsed_time))
+			while (true)
 			{
 				var from = alpha[i];
 				var to = alpha[i + 1];
@@ -68,6 +68,8 @@ public class CAlphAnimation : MonoBehaviour
 					color.a = val;
 					gameObject.GetComponent<Renderer>().sharedMaterials[materialIndex].color = color;
 				}
+				// The segment ends after a frame that wrote its target alpha.
+				if ((Time.time - prev_time) >= elapsed_time) break;
 				yield return 0;
 			}
 		}

@@ -19,11 +19,11 @@ public class CCharacterShopSlot : MonoBehaviour
 
     public void link_character()
     {
-	// A null result is only logged; the next lines will then throw on obj.
 	GameObject obj = CSingletonMonobehaviour<CCharacterResourceManager>.Instance.pop(refcharacter.refitem.idx); 
 	if (obj == null)
 	{
 	    Debug.LogErrorFormat("error. char {0}", refcharacter.refitem.idx);
+	    return;
 	}
 	
 	// Siren and particles are switched off so the model stays still in the shop view.

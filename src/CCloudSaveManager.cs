@@ -109,11 +109,14 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
 			// Only the first available save is read.
 			var meta = SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves[0];
 
-            // This handler only hides the loading UI; fetch does not apply the snapshot data here.
-            GooglePlaySavedGamesManager.ActionGameSaveLoaded += ( GP_SpanshotLoadResult obj ) =>
+            // This one-shot handler only hides the loading UI; fetch does not apply the snapshot data here.
+            System.Action<GP_SpanshotLoadResult> on_loaded = null;
+            on_loaded = ( GP_SpanshotLoadResult obj ) =>
 			{
+				GooglePlaySavedGamesManager.ActionGameSaveLoaded -= on_loaded;
 				this.show_loading( false );
 			};
+            GooglePlaySavedGamesManager.ActionGameSaveLoaded += on_loaded;
             SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.LoadSpanshotByName(meta.Title);
         }
         else
@@ -165,7 +168,8 @@ public class CCloudSaveManager : CSingletonMonobehaviour<CCloudSaveManager>
                 var meta = SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.AvailableGameSaves[0];
 
                 // The conflict handler is subscribed next to the load handler and removes itself
-                // only when a conflict occurs.
+                // only when a conflict occurs, so a handler left by an earlier load is removed first.
+                GooglePlaySavedGamesManager.ActionConflict -= android_conflict_callback;
                 GooglePlaySavedGamesManager.ActionConflict += android_conflict_callback;
                 GooglePlaySavedGamesManager.ActionGameSaveLoaded += android_loaded_callback;
                 SA.Common.Pattern.Singleton<GooglePlaySavedGamesManager>.Instance.LoadSpanshotByName(meta.Title);

@@ -54,8 +54,10 @@ public class CGameCenterPluginManager : MonoBehaviour, IGameCenter
         }
         else
         {
-            // Uses the same one-shot handler as the overload without an id.
-            GooglePlayConnection.ActionPlayerConnected += on_android_connected_for_leaderboard;
+            // A one-shot handler like the overload without an id's, showing the requested board.
+            System.Action on_connected = null;
+            on_connected = () => { GooglePlayConnection.ActionPlayerConnected -= on_connected; CSingletonMonobehaviour<CLeaderboardManager>.Instance.show(id); };
+            GooglePlayConnection.ActionPlayerConnected += on_connected;
             CSingletonMonobehaviour<CLeaderboardManager>.Instance.sign_in();
         }
 	}

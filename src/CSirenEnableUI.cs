@@ -45,13 +45,12 @@ public class CSirenEnableUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Animates the gauge; a total of zero yields NaN or infinity here, unlike
-	/// force_refresh_energy.
+	/// Animates the gauge; a total of zero or less counts as an empty target.
 	/// </summary>
 	public void refresh_energy( int current, int total )
 	{
 		float from = slider_energy.value;
-		float to = (float)current / (float)total;
+		float to = total > 0 ? (float)current / (float)total : 0;
 
 		// An empty target animates up to nearly full, and the routine then snaps to 0, so a
 		// drained gauge plays as a fill before it resets.
@@ -76,11 +75,10 @@ public class CSirenEnableUI : MonoBehaviour
 		
 		while (true)
 		{
-			// The duration is divided in here and compared with duration below, so the loop ends
-			// once the ratio reaches 0.8, after 0.64 s.
+			// The duration is divided in here, so the loop ends once the ratio reaches 1.
 			float elapsed = (Time.time - begin)/duration;
 
-			if( elapsed >= duration )
+			if( elapsed >= 1f )
 			{
 			    break;
 			}

@@ -44,7 +44,7 @@ public class ScrollingUVs_Spinning_start_time : MonoBehaviour
 	private IEnumerator begin()
 	{
 		this.uvOffset = Vector2.zero;
-		this.cache_mat.SetTextureOffset( textureName, this.uvAnimationRate);		
+		this.cache_mat.SetTextureOffset( textureName, this.uvOffset);		
 		this.transform.Rotate(Vector3.forward, 0);
 
 		yield return new WaitForSeconds(this.m_begin_time);

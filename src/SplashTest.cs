@@ -15,8 +15,7 @@ public class SplashTest : MonoBehaviour {
             D1F_SplashAnmation splashAnim = splash.GetComponent<D1F_SplashAnmation>();
             if (splashAnim != null)
             {
-                // The handler is static on the animation class, so it is never removed here and
-                // stays subscribed after the scene changes.
+                // The handler is static on the animation class; ActionAnimationEnd removes it.
                 D1F_SplashAnmation.OnActionSplashEnd += ActionAnimationEnd;
                 splashAnim.StartSplash();
             }
@@ -25,6 +24,7 @@ public class SplashTest : MonoBehaviour {
 
     void ActionAnimationEnd()
     {
+        D1F_SplashAnmation.OnActionSplashEnd -= ActionAnimationEnd;
         Application.LoadLevel("main");
     }
 }
