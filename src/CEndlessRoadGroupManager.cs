@@ -57,7 +57,8 @@ public class CEndlessRoadGroupManager : MonoBehaviour {
             roads[i].gameObject.SetActive(false);
 
         }
-        // Only the current theme stays active after a reset.
+        // Only the current theme stays active after a reset, and it counts its segments anew.
+        roads[current_road_index].reset_repeat_count();
         roads[current_road_index].gameObject.SetActive(true);
 
         tunnel_01.SetActive(false);

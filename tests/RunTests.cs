@@ -57,6 +57,8 @@ public class RunTests
             Assert.True(Play.car.Mileage > 1000f);
             Assert.Equal(2, CGameManager.Instance.GetComponent<CStageManager>().level);
             Assert.Contains(GameObject.Find("map_02").GetComponentsInChildren<Transform>(), segment => segment.position.z > z + 100f);
+            // The first theme lays all its ten segments, to z 800, before its tunnel.
+            Assert.Equal(900f, GameObject.Find("map_01").transform.Find("tunnel_01(Clone)").position.z);
             var traffic = Object.FindObjectsOfType<CObjectMovement>();
             Assert.Contains(traffic, other => other.CompareTag("Enemy") && other.transform.position.z > z + 20f);
             Assert.All(traffic, other => Assert.True(other.transform.position.z > z - 5.5f));
@@ -140,6 +142,7 @@ public class RunTests
                 Assert.Contains(i < 4 ? "slider siren/guage: " + (i + 1) * 20 : "label siren/no: 2", play.screen());
             }
             Assert.Contains("slider siren/guage: 0%", play.screen());
+
         });
     }
 
