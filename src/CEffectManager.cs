@@ -62,13 +62,14 @@ public class CEffectManager : CSingletonMonobehaviour<CEffectManager> {
 
     public void clear()
     {
-        // The list is not emptied here, and running coroutines still push their objects when they
-        // finish.
+        // The running effects are stopped here, so only this loop returns their objects.
+        StopAllCoroutines();
         for (int i = 0; i < live_effects.Count; i++)
         {
             live_effects[i].SetActive(false);
             coin_effects.push(live_effects[i]);
         }
+        live_effects.Clear();
     }
 
 

@@ -143,6 +143,14 @@ public class RunTests
             }
             Assert.Contains("slider siren/guage: 0%", play.screen());
 
+            // A pickup's effect cleared while it plays leaves the next one its half second.
+            var effects = CSingletonMonobehaviour<CEffectManager>.Instance;
+            effects.on_coin(Vector3.zero);
+            play.run("seconds 0.25");
+            effects.clear();
+            effects.on_coin(Vector3.zero);
+            play.run("seconds 0.4");
+            Assert.NotNull(GameObject.Find("drive_prop_coin_ef(Clone)"));
         });
     }
 
