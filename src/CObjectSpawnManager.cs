@@ -109,18 +109,16 @@ public class CObjectSpawnManager : MonoBehaviour
     }
 
     /// <summary>
-    /// This walks pooled_dic, not live_objects, and pushes by the dictionary key.
+    /// Walks live_objects and pushes each into the pool of its enemy_index.
     /// </summary>
     public void hide_all()
     {
-        foreach (var item in pooled_dic)
+        foreach (var item in live_objects)
         {
-            for (int i = 0; i < item.Value.Count; ++i)
-            {
-                this.enemypool_by_type[item.Key].push(item.Value[i]);
-                item.Value[i].SetActive(false);
-            }
+            this.enemypool_by_type[item.enemy_index].push(item.gameObject);
+            item.gameObject.SetActive(false);
         }
+        live_objects.Clear();
     }
 
     private GameObject alloc_function(GameObject prefab)
