@@ -27,9 +27,8 @@ public static class CGameUtility
 			Dictionary<string, string>	dic = new Dictionary<string, string>();
 			while (!reader.EOF)
 			{
-				// The callback fires on whitespace whose name is Data. This needs the reader to
-				// report significant whitespace.
-				if (reader.NodeType == XmlNodeType.SignificantWhitespace)
+				// The callback fires on each Data end tag.
+				if (reader.NodeType == XmlNodeType.EndElement)
 				{
 					// 각각의 데이터 종료시, [Data] 태그 종료시에 콜백호출
 					if (reader.Name == "Data")
