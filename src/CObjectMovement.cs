@@ -332,7 +332,7 @@ public class CObjectMovement : MonoBehaviour
 
     public void invert_direction()
     {        
-        this.direction = new Vector3(0, 0, 1);
+        this.direction = -this.direction;
     }
 
     float calculate_side_speed()
