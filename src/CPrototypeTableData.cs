@@ -127,9 +127,9 @@ public class CPrototypeTableData : CSingletonMonobehaviour<CPrototypeTableData> 
             prob.Add(sum);
         }
 
-        // The upper bound is exclusive, so r runs from 0 to sum. With weights {1,1}, sums are
-        // {1,2}: r=0 or 1 picks 0 and r=2 picks 1, so slot 0 gets the extra value.
-        int r = UnityEngine.Random.Range(0, sum + 1);
+        // The upper bound is exclusive, so r runs from 1 to sum. With weights {1,1}, sums are
+        // {1,2}: r=1 picks 0 and r=2 picks 1, so each slot gets its weight's share.
+        int r = UnityEngine.Random.Range(1, sum + 1);
         for (short i = 0; i < prob.Count; i++)
         {
             if (r <= prob[i])
@@ -152,7 +152,7 @@ public class CPrototypeTableData : CSingletonMonobehaviour<CPrototypeTableData> 
             prob.Add(sum);
         }
 
-        int r = UnityEngine.Random.Range(0, sum + 1);
+        int r = UnityEngine.Random.Range(1, sum + 1);
         for (short i = 0; i < prob.Count; i++)
         {
             if (r <= prob[i])
