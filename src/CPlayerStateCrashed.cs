@@ -17,6 +17,7 @@ public class CPlayerStateCrashed : MonoBehaviour, IState {
 
   void IState.on_enter() {
     this.next_state = PLAYER_STATE.SPEEDUP;
+    this.StartCoroutine(routine_slow_down(1.0f));
   }
   void IState.on_exit() {
     // Clears any braking so the next state starts without leftover deceleration.
