@@ -15,6 +15,7 @@ public class CPlayerStateProtected : MonoBehaviour, IState {
     this.body = this.GetComponent<Rigidbody>();
   }
   void IState.on_enter() {
+    this.is_timeover = false;
     this.StartCoroutine(routine_move_next_state());
   }
   void IState.on_exit() {
@@ -29,13 +30,13 @@ public class CPlayerStateProtected : MonoBehaviour, IState {
   }
 
   IEnumerator routine_move_next_state() {
-    // is_timeover is read only at entry, so TIME_OVER arriving during the 2-second wait does not
-    // redirect to FUEL_EMPTY; the flag is never reset.
+    // is_timeover is read after the 2-second wait, so TIME_OVER arriving during it redirects to
+    // FUEL_EMPTY; on_enter clears the flag.
+    yield return new WaitForSeconds(2.0f);
     if (is_timeover) {
       this.GetComponent<CStateManager>().change_state(PLAYER_STATE.FUEL_EMPTY);
     }
     else {
-      yield return new WaitForSeconds(2.0f);
       this.GetComponent<CStateManager>().change_state(PLAYER_STATE.SPEEDUP);
     }
   }

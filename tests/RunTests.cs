@@ -136,6 +136,21 @@ public class RunTests
     }
 
     [Fact]
+    public void a_time_over_in_the_protected_wait_runs_out_of_fuel_after_it()
+    {
+        Isolated.Run(() =>
+        {
+            var play = Play.drive();
+            Play.no_traffic();
+            play.run("seconds 3");
+            Play.car.GetComponent<CStateManager>().change_state(PLAYER_STATE.PROTECTED);
+            CGameManager.Instance.decrease_time(100f);
+            play.run("seconds 3.6");
+            Assert.Contains("[main_result]", play.screen());
+        });
+    }
+
+    [Fact]
     public void fuel_adds_time_and_full_siren_energy_gives_a_siren_up_to_the_cars_most()
     {
         Isolated.Run(() =>
