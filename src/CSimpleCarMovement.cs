@@ -318,6 +318,12 @@ public class CSimpleCarMovement : MonoBehaviour
 
 	public void on_slow()
 	{
+		// Only one brake may run, so that on_fast can stop it.
+		if (coroutine_break != null)
+		{
+			StopCoroutine(coroutine_break);
+		}
+
 		coroutine_break = StartCoroutine(routine_break(0.5f));
 	}
     private void on_touch_ended(float direction)
