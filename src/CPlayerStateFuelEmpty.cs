@@ -22,8 +22,8 @@ public class CPlayerStateFuelEmpty : MonoBehaviour, IState  {
   void IState.on_message(System.Enum message, params object[] args) {
     switch ((PLAYER_MESSAGE)message) {
       case PLAYER_MESSAGE.TAP_SCREEN:                   this.GetComponent<CPlayerTouchManager>().on_touch(args);  break;
-      // Reaching a checkpoint while slowing clears braking and resumes SPEEDUP; the slow-down
-      // coroutine is not stopped here.
+      // Reaching a checkpoint while slowing clears braking and resumes SPEEDUP; leaving the state
+      // stops the slow-down coroutine (CStateManager).
       case PLAYER_MESSAGE.ARRIVED_CHECKPOINT:           this.movement.change_break_velocity(Vector3.zero);
                                                         this.GetComponent<CStateManager>().change_state(PLAYER_STATE.SPEEDUP); 
                                                         CSingletonMonobehaviour<CGameManager>.Instance.on_arrived_stage_checkpoint((GameObject)args[0]);  break;

@@ -76,6 +76,24 @@ public class BoosterTests
     }
 
     [Fact]
+    public void a_siren_in_the_fuel_slow_down_drives_on_for_its_time_then_the_run_ends()
+    {
+        Isolated.Run(() =>
+        {
+            var play = Play.drive();
+            Play.no_traffic();
+            play.run("seconds 3");
+            CGameManager.Instance.decrease_time(100f);
+            play.run("seconds 0.5", "tap siren_on", "seconds 1");
+            Assert.True(siren_light());
+            Assert.True(Play.car.GetComponent<Rigidbody>().velocity.z > 10f);
+            Assert.DoesNotContain("[main_result]", play.screen());
+            play.run("seconds 6");
+            Assert.Contains("[main_result]", play.screen());
+        });
+    }
+
+    [Fact]
     public void a_boost_stops_the_brake_even_after_a_second_brake()
     {
         Isolated.Run(() =>
