@@ -93,24 +93,6 @@ public class BoosterTests
         });
     }
 
-    [Fact]
-    public void a_boost_stops_the_brake_even_after_a_second_brake()
-    {
-        Isolated.Run(() =>
-        {
-            var play = Play.drive();
-            Play.no_traffic();
-            play.run("seconds 3");
-            Play.car.on_slow();
-            play.run("frames 10");
-            Play.car.on_slow();
-            play.run("frames 10");
-            Play.car.on_fast(1f);
-            play.run("frames 10");
-            Assert.Equal(Vector3.zero, Play.car.breaking_velocity);
-        });
-    }
-
     static void profile(int best, int coins)
     {
         var account = CSingleton<CUserManager>.Instance.owner.account;

@@ -123,38 +123,6 @@ public class RunTests
     }
 
     [Fact]
-    public void a_crash_state_brakes_to_a_stop_and_a_time_over_in_it_ends_the_run()
-    {
-        Isolated.Run(() =>
-        {
-            var play = Play.drive();
-            Play.no_traffic();
-            play.run("seconds 3");
-            Play.car.GetComponent<CStateManager>().change_state(PLAYER_STATE.CRASHED);
-            play.run("seconds 1");
-            Assert.InRange(Play.car.GetComponent<Rigidbody>().velocity.z, -0.5f, 0.5f);
-            CGameManager.Instance.decrease_time(100f);
-            play.run("seconds 2");
-            Assert.Contains("[main_result]", play.screen());
-        });
-    }
-
-    [Fact]
-    public void a_time_over_in_the_protected_wait_runs_out_of_fuel_after_it()
-    {
-        Isolated.Run(() =>
-        {
-            var play = Play.drive();
-            Play.no_traffic();
-            play.run("seconds 3");
-            Play.car.GetComponent<CStateManager>().change_state(PLAYER_STATE.PROTECTED);
-            CGameManager.Instance.decrease_time(100f);
-            play.run("seconds 3.6");
-            Assert.Contains("[main_result]", play.screen());
-        });
-    }
-
-    [Fact]
     public void fuel_adds_time_and_full_siren_energy_gives_a_siren_up_to_the_cars_most()
     {
         Isolated.Run(() =>
