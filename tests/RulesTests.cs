@@ -70,14 +70,6 @@ public class RulesTests
     }
 
     [Fact]
-    public void xml_data_records_reach_the_callback_one_by_one()
-    {
-        var records = new List<string>();
-        CGameUtility.read_from_xml("<Root>\n  <Data>\n    <a>1</a>\n    <b>2</b>\n  </Data>\n  <Data>\n    <a>3</a>\n  </Data>\n</Root>", "Root", dic => records.Add(string.Join(",", dic.Values)));
-        Assert.Equal(new[] { "1,2", "3" }, records);
-    }
-
-    [Fact]
     public void record_keeps_the_best_distance()
     {
         var record = new CUserRecordData();

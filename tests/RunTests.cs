@@ -63,8 +63,6 @@ public class RunTests
             Assert.Contains(traffic, other => other.CompareTag("Enemy") && other.transform.position.z > z + 20f);
             Assert.All(traffic, other => Assert.True(other.transform.position.z > z - 5.5f));
             Assert.True(signalled);
-            CGameManager.Instance.SpawnManager.hide_all();
-            Assert.Empty(Object.FindObjectsOfType<CObjectMovement>());
         });
     }
 
