@@ -109,16 +109,11 @@ public class CObjectSpawnManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Walks live_objects and pushes each into the pool of its enemy_index.
+    /// Hides the live objects and returns them to their pools, as clear_live_objects does.
     /// </summary>
     public void hide_all()
     {
-        foreach (var item in live_objects)
-        {
-            this.enemypool_by_type[item.enemy_index].push(item.gameObject);
-            item.gameObject.SetActive(false);
-        }
-        live_objects.Clear();
+        clear_live_objects();
     }
 
     private GameObject alloc_function(GameObject prefab)
