@@ -26,7 +26,7 @@ public class CGameOverUI : MonoBehaviour {
 
 		CUIManager.add_button_event(transform.Find("b_start").gameObject, new EventDelegate(this.on_restart));
 
-		// Subscribes once in Awake, and on_restart resets the notifier before reloading the scene.
+		// Subscribes once in Awake; reload_scene resets the notifier before reloading the scene.
 		CGameEventNotifier.update_game_result += this.on_result;
 	}
 
@@ -46,7 +46,6 @@ public class CGameOverUI : MonoBehaviour {
 	}
 
 	void on_restart(){
-		CGameEventNotifier.reset();
 		CSingletonMonobehaviour<CGameManager>.Instance.reload_scene();
 	}
 
